@@ -23,6 +23,7 @@ namespace RTS
         public EnemyAI enemyAI;
         public PowerMeter powerMeter;
         public Clock clock;
+        MouseState previousMouse;
 
         public Game1()
         {
@@ -37,8 +38,9 @@ namespace RTS
         protected override void Initialize()
         {
             sheeps = new List<Sheep>();
-            foreach (Vector2 loc in new[] { new Vector2(250, 150), new Vector2(420, 200), new Vector2(150, 380),
-                                            new Vector2(560, 330), new Vector2(250, 500), new Vector2(600, 500) })
+            // Low enough on the field that the saucer, hovering above a sheep, stays in view.
+            foreach (Vector2 loc in new[] { new Vector2(130, 340), new Vector2(290, 300), new Vector2(520, 290),
+                                            new Vector2(660, 330), new Vector2(200, 520), new Vector2(600, 520) })
                 sheeps.Add(new Sheep(this, loc));
             trees = new List<Tree> { new Tree(this, new Vector2(40, 60)), new Tree(this, new Vector2(560, 40)),
                                      new Tree(this, new Vector2(330, 330)) };
@@ -58,6 +60,11 @@ namespace RTS
             Components.Add(clock);
 
             base.Initialize();
+
+            // A running sheep gains chargeDelta * chargeFactor a frame: half a point, full in about
+            // three seconds. Sheep.Initialize zeroes it, so it is set after.
+            foreach (Sheep sheep in sheeps)
+                sheep.chargeDelta = 50;
         }
 
         protected override void LoadContent()
@@ -82,7 +89,51 @@ namespace RTS
             if (Keyboard.GetState().IsKeyDown(Keys.Escape))
                 Exit();
 
+            MouseState mouse = Mouse.GetState();
+            HandleMouse(mouse, previousMouse);
+            previousMouse = mouse;
+
+            // A sheep hides while it stands under any tree.
+            foreach (Sheep sheep in sheeps)
+                sheep.isHiding = trees.Exists(tree => sheep.boundingSphere.Intersects(tree.bb));
+
             base.Update(gameTime);
+        }
+
+        /// <summary>
+        /// Acts on the buttons pressed since the previous state, never on held ones: a left press
+        /// on a sheep toggles its selection, a right press sends the selected sheep at the living
+        /// saucer when it is clicked, else to the point.
+        /// </summary>
+        public void HandleMouse(MouseState mouse, MouseState previous)
+        {
+            Vector2 point = new Vector2(mouse.X, mouse.Y);
+            if (mouse.LeftButton == ButtonState.Pressed && previous.LeftButton == ButtonState.Released)
+            {
+                foreach (Sheep sheep in sheeps)
+                    if (sheep.Sprite.SpriteRectangle.Contains(mouse.X, mouse.Y))
+                    {
+                        sheep.isSelected = !sheep.isSelected;
+                        if (sheep.isSelected)
+                            sheep.bleat();
+                    }
+            }
+            if (mouse.RightButton == ButtonState.Pressed && previous.RightButton == ButtonState.Released)
+            {
+                Enemy enemy = enemyAI.enemyObj;
+                bool strike = !enemy.isDead && enemy.isClicked(point);
+                foreach (Sheep sheep in sheeps)
+                    if (sheep.isSelected)
+                    {
+                        if (strike)
+                            sheep.target = enemy;
+                        else
+                        {
+                            sheep.destination = point;
+                            sheep.target = null;
+                        }
+                    }
+            }
         }
 
         protected override void Draw(GameTime gameTime)

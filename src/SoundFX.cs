@@ -6,7 +6,7 @@ namespace RTS
     //Loads the sheep's sounds once and plays them on request.
     public class SoundFX : GameComponent
     {
-        private SoundEffect bleat01;
+        private SoundEffectInstance bleat01;
 
         public SoundFX(Game game) : base(game) { }
 
@@ -14,7 +14,7 @@ namespace RTS
         {
             //The bleat ships as a plain WAV beside the built content, so it is read from its stream.
             using (System.IO.Stream stream = TitleContainer.OpenStream("Content/Sheep_Bleat01.wav"))
-                bleat01 = SoundEffect.FromStream(stream);
+                bleat01 = SoundEffect.FromStream(stream).CreateInstance();
             base.Initialize();
         }
 
