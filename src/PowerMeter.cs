@@ -76,11 +76,10 @@ namespace RTS
         public void Draw(SpriteBatch spriteBatch, SpriteFont font)
         {
             batteryBar.Draw(spriteBatch, Color.White);
-            batteryBg.Draw(spriteBatch, Color.White);
             // The background covers the bar from the top; with 1250 charge and height 169 it is
-            // 169 - 84.5 = 84 pixels, showing half the bar. The new height is only used on the
-            // next frame's draw.
+            // 169 - 84.5 = 84 pixels, showing half the bar.
             batteryBg.Height = (int)(totalHeight - (totalHeight * totalCharge / 2500));
+            batteryBg.Draw(spriteBatch, Color.White);
             batteryOverlay.Draw(spriteBatch, Color.White);
         }
     }

@@ -202,9 +202,8 @@ namespace RTS {
                             destination = -Vector2.One;
                         }
                     }
-                   // The running flag is cleared when the destination lies within 128 units of loc
-                   // on both axes; loc is set only in the constructor here.
-                   if ( Math.Abs(destination.X-loc.X) < 128 && Math.Abs(destination.Y-loc.Y) < 128 )
+                   // The running flag is cleared when the sheep did not move this frame.
+                   if (oldloc == sprite.Position)
                         {
                             sheepIsRunning = false;
                         }
@@ -217,7 +216,7 @@ namespace RTS {
                     boundingSphere.Center = new Vector3(sprite.CenterPosition, 0);
 
                     //if the sheep is moving...
-                    if (oldloc != sprite.Position && charge < 100) {
+                    if (oldloc != sprite.Position) {
                         charge += chargeDelta * chargeFactor;
                     } else if ( charge > 0 && !isHiding)
                         {
@@ -332,10 +331,10 @@ namespace RTS {
                     yellowE.isVisible = true;
                 }
 
-                // Atan of dy/dx gives an angle in (-pi/2, pi/2); the quadrant comes from the
-                // separate comparisons in turn. When dx is zero the float division yields infinity
-                // or NaN rather than throwing.
-                destination_angle = (float)Math.Atan((loc.Y - destination.Y) / (loc.X - destination.X));
+                // Atan of dy/dx of the heading gives an angle in (-pi/2, pi/2); the quadrant comes
+                // from the separate comparisons in turn. When dx is zero the float division yields
+                // infinity or NaN rather than throwing.
+                destination_angle = (float)Math.Atan(direction.Y / direction.X);
                 angle45 = (float)MathHelper.Pi / 3; // 60 degrees
 
                 // A sheep that moved this frame picks a facing from its heading; a stopped sheep
@@ -390,7 +389,7 @@ namespace RTS {
         }
 
         /// <summary>
-        /// Chooses a texture and run frame from the quadrant of the destination relative to loc and
+        /// Chooses a texture and run frame from the quadrant of the heading set by Update and
         /// from whether the angle is under 60 degrees, so shallow headings face sideways and steep
         /// ones face up or down.
         /// </summary>
@@ -399,7 +398,7 @@ namespace RTS {
             {
                 return;
             }
-            if (destination.X < loc.X && destination.Y < loc.Y) {
+            if (direction.X < 0 && direction.Y < 0) {
 
                 if (destination_angle < angle45 && destination_angle > 0) {
 
@@ -441,7 +440,7 @@ namespace RTS {
                     sprite.TexPositionX = 128 * sheepRunState;
                     sprite.TexPositionY = (int)sheepState;
                 }
-            } else if (destination.X > loc.X && destination.Y < loc.Y) {
+            } else if (direction.X > 0 && direction.Y < 0) {
 
                 if (destination_angle > -angle45 && destination_angle < 0) {
                     // Switch to the correct Run Cycle frame for moving right
@@ -469,7 +468,7 @@ namespace RTS {
                     }
 
                     // turning the sheep up
-                    sprite.changeTexture(Game1.sheep_up, spriteBatch, Color.White);
+                    sprite.changeTexture(Game1.sheep_up, spriteBatch, color);
                     sprite.TexPositionY = (int)sheepState;
 
                     // Update the sprites direction, so it continues to draw from 
@@ -483,7 +482,7 @@ namespace RTS {
                     sprite.TexPositionY = (int)sheepState;
 
                 }
-            } else if (destination.X < loc.X && destination.Y > loc.Y) {
+            } else if (direction.X < 0 && direction.Y > 0) {
 
                 if (destination_angle > -angle45 && destination_angle < 0) {
                     // Switch to the correct Run Cycle frame for left
@@ -526,7 +525,7 @@ namespace RTS {
                     sprite.TexPositionY = (int)sheepState;
 
                 }
-            } else if (destination.X > loc.X && destination.Y > loc.Y) {
+            } else if (direction.X > 0 && direction.Y > 0) {
                 
                 if (destination_angle < angle45 && destination_angle > 0) {
                     // Switch to the correct Run Cycle frame for right

@@ -104,9 +104,9 @@ namespace RTS
 
         public Rectangle getBoundingRectangle(double rotation, Vector2 rotationPoint)
         {
-            // This matrix scales X by cos(rotation) and Y by sin(rotation), then subtracts
-            // rotationPoint, so the result is relative to rotationPoint.
-            Matrix tranform = new Matrix((float)Math.Cos(rotation), 0, 0, 0, 0, (float)Math.Sin(rotation),
+            // This matrix rotates by rotation (clockwise on screen, as SpriteBatch does), then
+            // subtracts rotationPoint, so the result is relative to rotationPoint.
+            Matrix tranform = new Matrix((float)Math.Cos(rotation), (float)Math.Sin(rotation), 0, 0, -(float)Math.Sin(rotation), (float)Math.Cos(rotation),
                 0, 0, 0, 0, 1, 0, -rotationPoint.X, -rotationPoint.Y, 0, 1);
             Vector2 topLeft = new Vector2(SpriteRectangle.Left, SpriteRectangle.Top);
             Vector2 topRight = new Vector2(SpriteRectangle.Right, SpriteRectangle.Top);

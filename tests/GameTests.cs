@@ -56,6 +56,11 @@ namespace RTS.Tests
             game.Frames(70);
             Assert.Equal(point, sheep.Sprite.CenterPosition);
             Assert.InRange(sheep.charge, 20, 30);
+
+            // Sent back left, though still right of where it started, it faces left.
+            game.Press(new Vector2(300, 540), right: true);
+            game.Frames(2);
+            Assert.True(TestGame.Field<bool>(sheep, "facingLeft"));
         }
 
         [Fact]

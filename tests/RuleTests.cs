@@ -29,6 +29,19 @@ namespace RTS.Tests
         }
 
         [Fact]
+        public void SpriteRectangleIsTurnedAndMadeRelativeToTheRotationPoint()
+        {
+            TestGame game = new TestGame();
+            Sprite sprite = new Sprite("chargeBar", game.Content);
+            sprite.Position = new Vector2(10, 20);
+            sprite.Width = 40;
+            sprite.Height = 20;
+
+            Assert.Equal(new Rectangle(5, 15, 40, 20), sprite.getBoundingRectangle(0, new Vector2(5, 5)));
+            Assert.Equal(new Rectangle(-40, -10, 20, 40), sprite.getBoundingRectangle(MathHelper.PiOver2, new Vector2(0, 20)));
+        }
+
+        [Fact]
         public void SpriteOverWindowSidesIsMovedBackInside()
         {
             TestGame game = new TestGame();
