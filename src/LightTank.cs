@@ -23,9 +23,9 @@ namespace RTS
 
             // unit variables
             fAttackRange     = 11.0f;
-            // This 50 only delays the first shot, because ResetAttackDelay always sets 30
-            // afterwards.
+            // 50 frames before the first shot and between shots.
             nAttackDelay     = 50;
+            nAttackRate      = 50;
             nAttackDamage    = 15;
             fMoveSpeed       = 0.4f;
 

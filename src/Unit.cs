@@ -32,6 +32,7 @@ namespace RTS
         // Unit attribute variables
         protected float fAttackRange     = 2.0f;  // The range which this unit can attack from
         protected int   nAttackDelay     = 30;    // The delay between attacks 
+        protected int   nAttackRate      = 30;    // The delay each attack resets nAttackDelay to
         protected int   nAttackDamage    = 5;     // The amount of damage this unit does with its normal attack
         protected float fMoveSpeed       = 0.6f;  // This units default movement speed
 
@@ -97,11 +98,12 @@ namespace RTS
 
                 if (mGrenades.Count > 0)
                 {
-                    foreach (Grenade mGrenade in mGrenades)
+                    // Each grenade applies its damage to the unit list when its explosion
+                    // finishes, and this unit is in that list too: if that destroys it, Destroy
+                    // clears the list, so it is walked by index and the loop ends there.
+                    for (int i = 0; i < mGrenades.Count; i++)
                     {
-                        // Each grenade applies its damage to the unit list when its explosion
-                        // finishes, and this unit is in that list too.
-                        mGrenade.Update(mUnits);
+                        mGrenades[i].Update(mUnits);
                     }
 
                     // Only the front grenade is checked, one per frame. Grenades are thrown in
@@ -383,12 +385,11 @@ namespace RTS
         }
 
         /// <summary>
-        /// This always resets to 30, so a subclass's own starting delay only applies to the first
-        /// attack.
+        /// Resets to the unit's own nAttackRate, which a subclass sets with its starting delay.
         /// </summary>
         private void ResetAttackDelay()
         {
-            nAttackDelay = 30;
+            nAttackDelay = nAttackRate;
         }
 
         /// <summary>
