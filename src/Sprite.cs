@@ -92,13 +92,12 @@ namespace RTS
         {
             //A special way to calculate the bounding boxes of our sprites
             //needs to be used due to some of the dimensions containing negatives
-            Vector2 lengths = posSideLengths();
+            Vector2 topLeft = topLeftCorner();
             
             // Both corners have Z 0, so only X and Y decide the intersection test. The absolute
             // sizes keep Min below Max when width or height is negative.
-            BoundingBox box = new BoundingBox(new Vector3(lengths.X,lengths.Y,0), new Vector3(lengths.X + Math.Abs(width), 
-                lengths.Y + Math.Abs(height), 0));
-            return box; 
+            return new BoundingBox(new Vector3(topLeft.X,topLeft.Y,0), new Vector3(topLeft.X + Math.Abs(width), 
+                topLeft.Y + Math.Abs(height), 0));
             
         }
 
@@ -106,17 +105,17 @@ namespace RTS
         {
             // This matrix rotates by rotation (clockwise on screen, as SpriteBatch does), then
             // subtracts rotationPoint, so the result is relative to rotationPoint.
-            Matrix tranform = new Matrix((float)Math.Cos(rotation), (float)Math.Sin(rotation), 0, 0, -(float)Math.Sin(rotation), (float)Math.Cos(rotation),
+            Matrix transform = new Matrix((float)Math.Cos(rotation), (float)Math.Sin(rotation), 0, 0, -(float)Math.Sin(rotation), (float)Math.Cos(rotation),
                 0, 0, 0, 0, 1, 0, -rotationPoint.X, -rotationPoint.Y, 0, 1);
             Vector2 topLeft = new Vector2(SpriteRectangle.Left, SpriteRectangle.Top);
             Vector2 topRight = new Vector2(SpriteRectangle.Right, SpriteRectangle.Top);
             Vector2 bottomLeft = new Vector2(SpriteRectangle.Left, SpriteRectangle.Bottom);
             Vector2 bottomRight = new Vector2(SpriteRectangle.Right, SpriteRectangle.Bottom);
 
-            Vector2.Transform(ref topLeft, ref tranform, out topLeft);
-            Vector2.Transform(ref topRight, ref tranform, out topRight);
-            Vector2.Transform(ref bottomLeft, ref tranform, out bottomLeft);
-            Vector2.Transform(ref bottomRight, ref tranform, out bottomRight);
+            Vector2.Transform(ref topLeft, ref transform, out topLeft);
+            Vector2.Transform(ref topRight, ref transform, out topRight);
+            Vector2.Transform(ref bottomLeft, ref transform, out bottomLeft);
+            Vector2.Transform(ref bottomRight, ref transform, out bottomRight);
 
             
             // Taking the min and max of all four transformed corners gives an axis-aligned box
@@ -248,14 +247,14 @@ namespace RTS
         //Draw the border around the sprites for debugging or customization options
         public void DrawBorder(SpriteBatch spriteBatch, Color color)
         {
-            Vector2 lengths = posSideLengths();
+            Vector2 topLeft = topLeftCorner();
 
             // Each edge is the whole texture stretched to one pixel thick. The bottom and right
             // edges sit at +|height| and +|width|, one pixel past the last covered row and column.
-            spriteBatch.Draw(tex, new Rectangle((int)lengths.X, (int)lengths.Y, Math.Abs(width), 1), color);
-            spriteBatch.Draw(tex, new Rectangle((int)lengths.X, (int)lengths.Y, 1, Math.Abs(height)), color);
-            spriteBatch.Draw(tex, new Rectangle((int)lengths.X, (int)lengths.Y + Math.Abs(height), Math.Abs(width), 1), color);
-            spriteBatch.Draw(tex, new Rectangle((int)lengths.X + Math.Abs(width), (int)lengths.Y, 1, Math.Abs(height)), color);
+            spriteBatch.Draw(tex, new Rectangle((int)topLeft.X, (int)topLeft.Y, Math.Abs(width), 1), color);
+            spriteBatch.Draw(tex, new Rectangle((int)topLeft.X, (int)topLeft.Y, 1, Math.Abs(height)), color);
+            spriteBatch.Draw(tex, new Rectangle((int)topLeft.X, (int)topLeft.Y + Math.Abs(height), Math.Abs(width), 1), color);
+            spriteBatch.Draw(tex, new Rectangle((int)topLeft.X + Math.Abs(width), (int)topLeft.Y, 1, Math.Abs(height)), color);
         }
         #endregion
         /// <summary>
@@ -263,15 +262,13 @@ namespace RTS
         /// This shifts pos back so the result is always the top-left corner: pos.X 100 with width
         /// -40 gives X 60, spanning 60 to 100.
         /// </summary>
-        private Vector2 posSideLengths()
+        private Vector2 topLeftCorner()
         {
             Vector2 actualPosition = pos;
-            bool widthSign = width < 0 ? true : false;
-            bool heightSign = height < 0 ? true : false;
 
-            if (widthSign)
+            if (width < 0)
                 actualPosition.X = actualPosition.X + width;
-            if (heightSign)
+            if (height < 0)
                 actualPosition.Y = actualPosition.Y + height;
 
             return actualPosition;
