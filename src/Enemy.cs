@@ -88,7 +88,7 @@ namespace RTS
             uiFont = this.Game.Content.Load<SpriteFont>("Fonts/Kootenay");
             ufoSprite.Position = loc;
             // Sphere is built from the starting position and is not moved in Update.
-            boundingSphere = new BoundingSphere(new Vector3(ufoSprite.CenterPosition, 0), (float)Math.Min(ufoSprite.Width / 2, ufoSprite.Height / 2));
+            boundingSphere = new BoundingSphere(new Vector3(ufoSprite.CenterPosition, 0), Math.Min(ufoSprite.Width / 2, ufoSprite.Height / 2));
 
 
 

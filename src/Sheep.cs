@@ -26,7 +26,7 @@ namespace RTS {
         private int sheepRunState = 0;
         private bool sheepIsRunning = false;
         private float destination_angle;
-        private float angle45;
+        private float angle60;
 
         //shows if the sheep is flying into the ufo or not
         public bool is_abducted;
@@ -102,7 +102,7 @@ namespace RTS {
             sheepState = 0;
             
             sprite.Position = loc;
-            boundingSphere = new BoundingSphere(new Vector3(sprite.CenterPosition, 0), (float)Math.Min(sprite.Width / 2, sprite.Height / 2));
+            boundingSphere = new BoundingSphere(new Vector3(sprite.CenterPosition, 0), Math.Min(sprite.Width / 2, sprite.Height / 2));
             lightningBoltSprite.TexHeight = 256;
             lightningBoltSprite.TexWidth = 256;
             uiFont = Game.Content.Load<SpriteFont>("Fonts/Kootenay");
@@ -335,7 +335,7 @@ namespace RTS {
                 // from the separate comparisons in turn. When dx is zero the float division yields
                 // infinity or NaN rather than throwing.
                 destination_angle = (float)Math.Atan(direction.Y / direction.X);
-                angle45 = (float)MathHelper.Pi / 3; // 60 degrees
+                angle60 = MathHelper.Pi / 3; // 60 degrees
 
                 // A sheep that moved this frame picks a facing from its heading; a stopped sheep
                 // falls back to frame 0 of the last facing.
@@ -369,7 +369,7 @@ namespace RTS {
                     sprite.Height = (int)(128 * scale);
                     sprite.Width = (int)(128 * scale);
                     sprite.TexPositionX = 0;
-                    sprite.TexPositionY = (int)sheepState;
+                    sprite.TexPositionY = sheepState;
                     sprite.TexHeight = 128;
                     sprite.TexWidth = 128;
                 }
@@ -400,7 +400,7 @@ namespace RTS {
             }
             if (direction.X < 0 && direction.Y < 0) {
 
-                if (destination_angle < angle45 && destination_angle > 0) {
+                if (destination_angle < angle60 && destination_angle > 0) {
 
                     // Switch to the correct Run Cycle frame for moving left
                     if (sheepRunState == 0){
@@ -420,7 +420,7 @@ namespace RTS {
 
                     // This tells it where in the sprite sheet to look for the texture
                     sprite.TexPositionX = 128 * sheepRunState;
-                    sprite.TexPositionY = (int)sheepState;
+                    sprite.TexPositionY = sheepState;
                 } else {
                     // Switch to the correct Run Cycle frame for moving up
                     if (sheepRunState == 5){
@@ -438,11 +438,11 @@ namespace RTS {
                     facingDown = false;
 
                     sprite.TexPositionX = 128 * sheepRunState;
-                    sprite.TexPositionY = (int)sheepState;
+                    sprite.TexPositionY = sheepState;
                 }
             } else if (direction.X > 0 && direction.Y < 0) {
 
-                if (destination_angle > -angle45 && destination_angle < 0) {
+                if (destination_angle > -angle60 && destination_angle < 0) {
                     // Switch to the correct Run Cycle frame for moving right
                     if (sheepRunState == 0){
                         sheepRunState = 1;
@@ -450,7 +450,7 @@ namespace RTS {
 
                     // turning the sheep right (flipping the left)
                     sprite.flipTexture(SpriteEffects.FlipHorizontally, Game1.sheep_left, spriteBatch, color);
-                    sprite.TexPositionY = (int)sheepState;
+                    sprite.TexPositionY = sheepState;
 
                     // Update the sprites direction, so it continues to draw from 
                     // the correct run cycle when the sheep stops.
@@ -460,7 +460,7 @@ namespace RTS {
                     facingDown = false;
                     
                     sprite.TexPositionX = 128 * sheepRunState;
-                    sprite.TexPositionY = (int)sheepState;
+                    sprite.TexPositionY = sheepState;
                 } else {
                     // Switch to the correct Run Cycle frame for moving up
                     if (sheepRunState == 5){
@@ -469,7 +469,7 @@ namespace RTS {
 
                     // turning the sheep up
                     sprite.changeTexture(Game1.sheep_up, spriteBatch, color);
-                    sprite.TexPositionY = (int)sheepState;
+                    sprite.TexPositionY = sheepState;
 
                     // Update the sprites direction, so it continues to draw from 
                     // the correct run cycle when the sheep stops.
@@ -479,12 +479,12 @@ namespace RTS {
                     facingDown = false;
                     
                     sprite.TexPositionX = 128 * sheepRunState;
-                    sprite.TexPositionY = (int)sheepState;
+                    sprite.TexPositionY = sheepState;
 
                 }
             } else if (direction.X < 0 && direction.Y > 0) {
 
-                if (destination_angle > -angle45 && destination_angle < 0) {
+                if (destination_angle > -angle60 && destination_angle < 0) {
                     // Switch to the correct Run Cycle frame for left
                     if (sheepRunState == 0){
                         sheepRunState = 1;
@@ -493,7 +493,7 @@ namespace RTS {
                     // turning the sheep left
                     sprite.changeTexture(Game1.sheep_left, spriteBatch, color);
                     sprite.Effects = SpriteEffects.None;
-                    sprite.TexPositionY = (int)sheepState;
+                    sprite.TexPositionY = sheepState;
 
                     // Update the sprites direction, so it continues to draw from 
                     // the correct run cycle when the sheep stops.
@@ -503,7 +503,7 @@ namespace RTS {
                     facingDown = false;
                     
                     sprite.TexPositionX = 128 * sheepRunState;
-                    sprite.TexPositionY = (int)sheepState;
+                    sprite.TexPositionY = sheepState;
                 } else {
                     // Switch to the correct Run Cycle frame for down
                     if (sheepRunState == 5){
@@ -512,7 +512,7 @@ namespace RTS {
 
                     // turning the sheep down
                     sprite.changeTexture(Game1.sheep_down, spriteBatch, color);
-                    sprite.TexPositionY = (int)sheepState;
+                    sprite.TexPositionY = sheepState;
 
                     // Update the sprites direction, so it continues to draw from 
                     // the correct run cycle when the sheep stops.
@@ -522,12 +522,12 @@ namespace RTS {
                     facingDown = true;
 
                     sprite.TexPositionX = 128 * sheepRunState;
-                    sprite.TexPositionY = (int)sheepState;
+                    sprite.TexPositionY = sheepState;
 
                 }
             } else if (direction.X > 0 && direction.Y > 0) {
                 
-                if (destination_angle < angle45 && destination_angle > 0) {
+                if (destination_angle < angle60 && destination_angle > 0) {
                     // Switch to the correct Run Cycle frame for right
                     if (sheepRunState == 0){
                         sheepRunState = 1;
@@ -535,7 +535,7 @@ namespace RTS {
 
                     // turning the sheep right (flipping the left)
                     sprite.flipTexture(SpriteEffects.FlipHorizontally, Game1.sheep_left, spriteBatch, color);
-                    sprite.TexPositionY = (int)sheepState;
+                    sprite.TexPositionY = sheepState;
 
                     // Update the sprites direction, so it continues to draw from 
                     // the correct run cycle when the sheep stops.
@@ -545,7 +545,7 @@ namespace RTS {
                     facingDown = false;
 
                     sprite.TexPositionX = 128 * sheepRunState;
-                    sprite.TexPositionY = (int)sheepState;
+                    sprite.TexPositionY = sheepState;
 
                 } else {
                     // Switch to the correct Run Cycle frame for down
@@ -555,7 +555,7 @@ namespace RTS {
                     
                     // turning the sheep down
                     sprite.changeTexture(Game1.sheep_down, spriteBatch, color);
-                    sprite.TexPositionY = (int)sheepState;
+                    sprite.TexPositionY = sheepState;
 
                     // Update the sprites direction, so it continues to draw from 
                     // the correct run cycle when the sheep stops.
@@ -565,7 +565,7 @@ namespace RTS {
                     facingDown = true;
 
                     sprite.TexPositionX = 128 * sheepRunState;
-                    sprite.TexPositionY = (int)sheepState;
+                    sprite.TexPositionY = sheepState;
 
                 }
             }
@@ -573,15 +573,13 @@ namespace RTS {
 
         public void blue_E(SpriteBatch spriteBatch)
         {
-            Vector2 place = new Vector2(sprite.Position.X, sprite.Position.Y - 5);
-            blueE.Position = place;
+            blueE.Position = new Vector2(sprite.Position.X, sprite.Position.Y - 5);
             // Each frame of the blue arc is 196 pixels wide, so counter 3 reads from x = 588.
             blueE.TexPositionX = 196*bcounter;
         }
         public void yellow_E(SpriteBatch spriteBatch)
         {
-            Vector2 place = new Vector2(sprite.Position.X - 10, sprite.Position.Y - 30);
-            yellowE.Position = place;
+            yellowE.Position = new Vector2(sprite.Position.X - 10, sprite.Position.Y - 30);
             yellowE.TexPositionX = 196 * ycounter;
         }
 
@@ -595,7 +593,7 @@ namespace RTS {
             } else if (is_abducted) {
                 sprite.changeTexture(Game1.sheep_abducted, spriteBatch, color);
                 sprite.TexPositionX = 0;
-                sprite.TexPositionY = (int)sheepState;
+                sprite.TexPositionY = sheepState;
                  blue_E(spriteBatch);
                  blueE.Draw(spriteBatch, Color.White);
             } else {
@@ -616,7 +614,7 @@ namespace RTS {
             powerBarSprite.TexPositionY = powerBarSprite.Texture.Height / 2;
             // Fill width is the charge share of the sheep width: charge 50 on a 64-pixel sheep
             // gives 32 pixels.
-            powerBarSprite.Width = (int)((float)charge / 100f * sprite.Width);
+            powerBarSprite.Width = (int)(charge / 100f * sprite.Width);
             powerBarSprite.Draw(spriteBatch, Color.Yellow);
             //then the frame of the bar over its full length
             powerBarSprite.Width = sprite.Width;
