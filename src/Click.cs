@@ -14,9 +14,9 @@ namespace RTS
         /// <summary>
         /// 17 frames at +0.06 takes the radius from 0.5 to 1.52.
         /// </summary>
-        private float nLifeTimer = 17;   // The Click animation timer
-        private float nStartSize = 0.5f; // The starting size of the click circle
-        private float nExpansionSize = 0.06f;  // The amount the radius will expand every section
+        private float fLifeTimer = 17;   // The Click animation timer
+        private float fStartSize = 0.5f; // The starting size of the click circle
+        private float fExpansionSize = 0.06f;  // The amount the radius will expand every section
 
         // Parameterized constructor
         public Click(Vector2 mStartLocation) : base()
@@ -24,16 +24,16 @@ namespace RTS
             this.Center = mStartLocation;
             // An alpha of 2 out of 255 makes the circle almost fully transparent.
             this.Color  = new Color(50, 50, 50, 2);
-            this.Radius = nStartSize;
+            this.Radius = fStartSize;
         }
 
         // Update function for the click
         public void Update()
         {
-            if (nLifeTimer > 0.0)
+            if (fLifeTimer > 0.0)
             {
-                nLifeTimer--;
-                this.Radius += nExpansionSize;
+                fLifeTimer--;
+                this.Radius += fExpansionSize;
             }
             else
             {
@@ -47,7 +47,7 @@ namespace RTS
         // Returns whether the click circle has expired or not.
         public bool IsExpired()
         {
-            if (nLifeTimer <= 0.0)
+            if (fLifeTimer <= 0.0)
             {
                 return true;
             }
